@@ -33,9 +33,6 @@ public class FollowTargetArrow : MonoBehaviour {
 		
 		currentAngle = Mathf.LerpAngle (currentAngle, wantedAngle, rotationDamping * Time.deltaTime);
 
-		
-		Quaternion currentRotation = Quaternion.Euler (0, currentAngle, 0);
-
 		transform.Rotate (new Vector3(0,currentAngle,0));
 
 		

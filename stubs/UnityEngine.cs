@@ -49,19 +49,6 @@ namespace UnityEngine
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
-	public struct Quaternion
-	{
-		public float x, y, z, w;
-
-		// Unity's Euler angles turn about z, then x, then y.
-		public static Quaternion Euler (float x, float y, float z)
-		{
-			double r = Math.PI / 360, cx = Math.Cos (x * r), sx = Math.Sin (x * r), cy = Math.Cos (y * r), sy = Math.Sin (y * r), cz = Math.Cos (z * r), sz = Math.Sin (z * r);
-			return new Quaternion { x = (float)(cy * sx * cz + sy * cx * sz), y = (float)(sy * cx * cz - cy * sx * sz),
-				z = (float)(cy * cx * sz - sy * sx * cz), w = (float)(cy * cx * cz + sy * sx * sz) };
-		}
-	}
-
 	public static class Mathf
 	{
 		public static float LerpAngle (float a, float b, float t)
