@@ -19,7 +19,7 @@ public class BucketRotation : MonoBehaviour {
 		// This needs a scene object named "Hud Camera" carrying HudCameraScript; otherwise Find
 		// returns null and the next line throws.
 		hudCameraObj = GameObject.Find ("Hud Camera"); 
-		hudScript = (HudCameraScript)hudCameraObj.GetComponent ("HudCameraScript");
+		hudScript = hudCameraObj.GetComponent<HudCameraScript> ();
 
 	}
 	

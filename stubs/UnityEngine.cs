@@ -111,8 +111,6 @@ namespace UnityEngine
 			return default (T);
 		}
 
-		public Component GetComponent (string type) { return components.Find (c => c.GetType ().Name == type); }
-
 		public static GameObject Find (string name) { return Engine.scene.Find (g => g.activeSelf && g.name == name); }
 
 		public void SendMessage (string method, object value)
