@@ -34,7 +34,7 @@ public class DriveScript : MonoBehaviour {
 		transform.Rotate (0, steer * speed / topSpeed * Time.deltaTime, 0);
 	}
 
-	public void releaseBreak () {
+	public void releaseBrake () {
 		brake = 0;
 	}
 }

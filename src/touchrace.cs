@@ -48,7 +48,7 @@ public class touchrace : MonoBehaviour
 		{
 			Vehicle1.GetComponent<DriveScript>().accelerator = 0.0f;
 			Vehicle1.GetComponent<DriveScript>().raceOn = false;
-			Vehicle1.GetComponent<DriveScript>().releaseBreak();
+			Vehicle1.GetComponent<DriveScript>().releaseBrake();
 		}
 
 
@@ -72,7 +72,7 @@ public class touchrace : MonoBehaviour
 		{
 			Vehicle2.GetComponent<DriveScript>().accelerator = 0.0f;
 			Vehicle2.GetComponent<DriveScript>().raceOn = false;
-			Vehicle2.GetComponent<DriveScript>().releaseBreak();
+			Vehicle2.GetComponent<DriveScript>().releaseBrake();
 		}
 
 
